@@ -59,6 +59,8 @@ public class MainMod : BaseUnityPlugin
 
             PlayerHooks.Init();
             SpearHooks.Init();
+            On.RainWorldGame.ShutDownProcess += RainWorldGameOnShutDownProcess;
+            On.GameSession.ctor += GameSessionOnctor;
 
             SwingSpear.Description = "The key pressed to melee attack with a held spear. (Default: C)";
             SwingSpear.SleepSuppressed = true;
@@ -88,5 +90,7 @@ public class MainMod : BaseUnityPlugin
 
     private void ClearMemory()
     {
+        PlayerHooks.CooldownTracker.Cooldown = 0;
+        SpearHooks.SpearManager.ActiveSpear = null;
     }
 }
