@@ -110,9 +110,10 @@ namespace BasicMeleeCombat.Hooks
                 }
 
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
-
+                MainMod.ModLogger.LogError(ex);
+                throw;
             }
         }
 
