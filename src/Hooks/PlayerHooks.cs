@@ -29,9 +29,7 @@ namespace BasicMeleeCombat.Hooks
             {
                 if (self.grasps[i] != null)
                 {
-                    bool grabbedSpear = self.grasps[i].grabbed is Spear ? true : false;
-                    PhysicalObject grasp = self.grasps[i].grabbed;
-                    Player.InputPackage input = self.input[0];
+                    bool grabbedSpear = self.grasps[i].grabbed is Spear;
 
                     if (grabbedSpear && KeyDown && CooldownTracker.Cooldown == 0)
                     {
