@@ -36,9 +36,9 @@ namespace BasicMeleeCombat.Hooks
                 {
                     // canJump <= 0 is treated as airborne; only then does the player get the
                     // 5-unit push.
-                    if ((thrownBy is Player) && ((thrownBy as Player).canJump <= 0))
+                    if (SpearUser.canJump <= 0)
                     {
-                        Player.InputPackage input = (thrownBy as Player).input[0];
+                        Player.InputPackage input = SpearUser.input[0];
 
                         Vector2 controllerDir = input.analogueDir;
 
@@ -75,7 +75,7 @@ namespace BasicMeleeCombat.Hooks
             {
                 orig(self, eu);
 
-                if (self.thrownBy != null && self.thrownBy is Player)
+                if (self.thrownBy is Player)
                 {
                     if (SpearManager.ActiveSpear != null)
                     {
