@@ -35,7 +35,7 @@ public class MainMod : BaseUnityPlugin
     /// Registered in a static initializer so the keybind exists before the game's mod init runs;
     /// defaults are C and joystick button 3.
     /// </summary>
-    public static PlayerKeybind SwingSpear = PlayerKeybind.Register($"{MOD_ID}:SwingSpear", MOD_NAME, $"Swing Spear", KeyCode.C, KeyCode.Joystick1Button3);
+    public static PlayerKeybind SwingSpear = PlayerKeybind.Register($"{MOD_ID}:SwingSpear", MOD_NAME, "Swing Spear", KeyCode.C, KeyCode.Joystick1Button3);
 
     private void OnEnable()
     {
